@@ -46,12 +46,13 @@ static class Program {
 		try { ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls13 | SecurityProtocolType.Tls12; }
 		catch (NotSupportedException) { ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12; }
 		// Registered before any form is created, so WebView2 types that are needed later load from
-		// the embedded bytes. Any other name returns null, which leaves the normal resolution
-		// failure in place.
+		// the embedded bytes, once: a later request for a name gets the copy already loaded. Any
+		// other name returns null, which leaves the normal resolution failure in place.
 		AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => {
 			string n = new AssemblyName(e.Name).Name;
 			if (n == "Microsoft.Web.WebView2.Core" || n == "Microsoft.Web.WebView2.WinForms")
-				return Assembly.Load(Asset(n + ".dll"));
+				return Array.Find(AppDomain.CurrentDomain.GetAssemblies(), a => a.GetName().Name == n)
+					?? Assembly.Load(Asset(n + ".dll"));
 			return null;
 		};
 		try { SetProcessDpiAwarenessContext(new IntPtr(-4)); } // per-monitor-aware v2
